@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using UnityEngine.Purchasing;
 using Stores;
 
 public class GameManager : MonoBehaviour {

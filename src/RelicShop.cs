@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Stores
+{
+    public class RelicShop : MonoBehaviour {
+
+        public Text relicText;
+    }
+}

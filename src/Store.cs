@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Stores
+{
+    public class Store : MonoBehaviour {
+
+        public Text relicText;
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class VideoAdButton : MonoBehaviour {
+
+    public float timer;
+}
