@@ -933,20 +933,6 @@ public class GameManager : MonoBehaviour {
 			}
 		}
 		
-		//Calc damage of Army front and back lines.  First index 0 = front, 1 = back.  Second index is shipID.
-		for (int i = 0; i < 2; i++) {
-			for (int j = 0; j < maxFormation; j++) {
-				//Calc player damage
-				if (formation [i, j] != -1) {
-					tempArmyDamage [i] += products [formation [i, j]].GetTotalDamage ();
-				}
-				//Calc enemy damage
-				if (enemyFormation [i, j] != -1) {
-					tempEnemyDamage [i] += enemy.army [enemyFormation [i, j]].GetTotalDamage ();
-				}
-			}
-		}
-		
 		//Adjust weapons and the attacks to account for commanders
 		if (commander != -1) {
 			for (int i = 0; i < maxFormation; i++) {
@@ -964,12 +950,26 @@ public class GameManager : MonoBehaviour {
 			}
 		}
 		
+		//Calc damage of Army front and back lines.  First index 0 = front, 1 = back.  Second index is shipID.
+		for (int i = 0; i < 2; i++) {
+			for (int j = 0; j < maxFormation; j++) {
+				//Calc player damage
+				if (formation [i, j] != -1) {
+					tempArmyDamage [i] += products [formation [i, j]].GetTotalDamage () * eCommanderOffenseMod [formation [i, j]];
+				}
+				//Calc enemy damage
+				if (enemyFormation [i, j] != -1) {
+					tempEnemyDamage [i] += enemy.army [enemyFormation [i, j]].GetTotalDamage ();
+				}
+			}
+		}
+		
 		//Apply the battle mods
 		for (int i = 0; i < 2; i++) {
 			// damageMod weights the front line at 1.25 and the back line at 0.75. itemBonus[0]
 			// scales player damage and itemBonus[3] scales enemy damage; Update resets each to 1
 			// when its item timer runs out. The product is truncated to whole pips.
-			tempArmyDamage[i] = (int)((float)tempArmyDamage[i] * damageMod[i] * eCommanderOffenseMod[i] * countMods[0]*itemBonus[0]);
+			tempArmyDamage[i] = (int)((float)tempArmyDamage[i] * damageMod[i] * countMods[0]*itemBonus[0]);
 			tempEnemyDamage[i] = (int)((float)tempEnemyDamage[i] * damageMod[i] * countMods[1]*itemBonus[3]);
 		}
 		
@@ -1235,7 +1235,7 @@ public class GameManager : MonoBehaviour {
 		save.enemyArmy = new List<Products>(enemy.army);
 		save.portrait = profileCanvas.GetComponent<ProfileCanvas>().currentIcon;
 		save.musicVol = volume.musicVol;
-		save.soundVol = volume.musicVol;
+		save.soundVol = volume.soundVol;
 		save.totalKills = totalKills;
 		save.totalLosses = totalLosses;
 		save.totalEarnings = totalEarnings;
@@ -1266,7 +1266,7 @@ public class GameManager : MonoBehaviour {
 		tempCanvas.portrait.GetComponent<Image>().overrideSprite = tempCanvas.icons[save.portrait];
 		portrait.GetComponent<Image>().overrideSprite = tempCanvas.icons[save.portrait];
 		volume.musicVol = save.musicVol;
-		volume.musicVol = save.soundVol;
+		volume.soundVol = save.soundVol;
 		totalKills = save.totalKills;
 		totalLosses = save.totalLosses;
 		totalEarnings = save.totalEarnings;

@@ -29,6 +29,11 @@ public class JobTests : IDisposable
 		return scene;
 	}
 
+	public static Factory FactoryOf(Scene scene, int id)
+	{
+		return scene.manager.factories[id].GetComponent<Factory>();
+	}
+
 	public static void Login(Scene scene, string name)
 	{
 		scene.Find("nameInput").GetComponent<InputField>().text = name;
@@ -59,5 +64,45 @@ public class JobTests : IDisposable
 		Assert.True(game.gamePanel.activeSelf);
 		Assert.True(game.tutorialPanel[0].activeSelf);
 		Assert.Equal("Ada", game.profileCanvas.GetComponent<ProfileCanvas>().playerName.GetComponent<InputField>().text);
+	}
+
+	[Fact]
+	public void SaveOnceTutorialThreeIsDoneAndLoadWithTheTimeAway()
+	{
+		string path = folder + "/savedGame01.gd";
+		Scene scene = Start();
+		GameManager game = scene.manager;
+		Login(scene, "Ada");
+		FactoryOf(scene, 0).BuyFree();
+		game.SaveGame();
+		Assert.False(File.Exists(path));
+
+		game.CloseTutorial(3);
+		game.credits.GetComponent<Credits>().SetCredits(1234);
+		scene.volume.musicVol = 0.25f;
+		scene.volume.soundVol = 0.5f;
+		Input.PressKey(KeyCode.Escape);
+		scene.Frame();
+		Assert.True(Application.quitRequested);
+		Application.quitRequested = false;
+		Assert.True(File.Exists(path));
+
+		// 100 seconds away make 15 drones at 150 a second and 1000 a drone.
+		GameManager.save.lastPlayedTime = DateTime.Now.AddSeconds(-100);
+		using (FileStream file = File.Create(path))
+		{
+			new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(file, GameManager.save);
+		}
+
+		Scene loaded = Start();
+		game = loaded.manager;
+		Assert.False(game.namePanel.activeSelf);
+		Assert.True(game.gamePanel.activeSelf);
+		Assert.Equal(1234, game.credits.GetComponent<Credits>().credits);
+		Assert.Equal(0.25f, loaded.volume.musicVol);
+		Assert.Equal(0.5f, loaded.volume.soundVol);
+		Assert.Equal("Ada", game.profileCanvas.GetComponent<ProfileCanvas>().playerName.GetComponent<InputField>().text);
+		Assert.Equal(1, FactoryOf(loaded, 0).amount);
+		Assert.Equal(15, game.GetProducts(0));
 	}
 }
