@@ -70,6 +70,7 @@ public class Scene
 		battle.victoryPanel.SetActive(false);
 		battle.adConfirmPanel.SetActive(false);
 		battle.battleTutorialPanel.SetActive(false);
+		battle.bonusText.SetActive(false);
 
 		Fill(manager, managerObject);
 

@@ -1,9 +1,11 @@
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The battle's rules: damage, kills, casualties, earnings, victory and the commander's mods.
+/// The battle's rules: kills, casualties, earnings, victory, the commander's mods, the lines and
+/// the reinforcement clock.
 /// </summary>
-public class BattleTests
+public class BattleTests : Play
 {
 	private const int Kitana = 0;	// Drones +50% Offense
 	private const int KehrErk = 3;	// no offense mods
@@ -12,13 +14,13 @@ public class BattleTests
 	// taken in one engagement against the first enemy, 250 drones.
 	private static double EnemyLosses(int commander, bool withDrones)
 	{
-		Scene scene = JobTests.Start();
+		Scene scene = Start();
 		GameManager game = scene.manager;
-		JobTests.FactoryOf(scene, 1).BuyFree();
+		FactoryOf(scene, 1).BuyFree();
 		game.AddProducts(40, 1, 100);
 		if (withDrones)
 		{
-			JobTests.FactoryOf(scene, 0).BuyFree();
+			FactoryOf(scene, 0).BuyFree();
 			game.ChangeFrontFormation(1);
 			game.AddProducts(40, 0, 100);
 		}
@@ -32,5 +34,83 @@ public class BattleTests
 	{
 		Assert.Equal(EnemyLosses(KehrErk, false), EnemyLosses(Kitana, false));
 		Assert.True(EnemyLosses(Kitana, true) > EnemyLosses(KehrErk, true));
+	}
+
+	[Fact]
+	public void ABattleCountsKillsLossesEarningsAndPointsUnderTheRequirement()
+	{
+		Scene scene = Start();
+		GameManager game = scene.manager;
+		BattleCanvas battle = game.battleCanvas.GetComponent<BattleCanvas>();
+		FactoryOf(scene, 0).BuyFree();
+		game.AddProducts(9, 0, 100);
+		game.CalculateBattleResults();
+		// 9 drones deal 25 pips, 4 kills over five passes; the 250 enemy drones destroy all 9.
+		Assert.Equal("-4", TextOf(battle.enemyFrontLossText[0]));
+		Assert.Equal("246", TextOf(battle.enemyFrontNumText[0]));
+		Assert.Equal("-9", TextOf(battle.armyFrontLossText[0]));
+		Assert.Equal("0", TextOf(battle.armyFrontNumText[0]));
+		Assert.Equal("+$400", TextOf(battle.earningsText));
+		Assert.Equal("40/1,000 V.Points", TextOf(battle.victoryText));
+		Assert.Equal(0.04f, battle.victoryBar.GetComponent<Image>().fillAmount, 3);
+		Assert.False(battle.victoryPanel.activeSelf);
+		Assert.False(battle.bonusText.activeSelf);
+
+		// With no ships left there is no fight.
+		game.CalculateBattleResults();
+		Assert.Equal(246, game.GetEnemyCount(0));
+		Assert.Equal(400, game.credits.GetComponent<Credits>().credits);
+	}
+
+	[Fact]
+	public void VictoryComesWhenThePointsReachTheRequirement()
+	{
+		Scene scene = Start();
+		GameManager game = scene.manager;
+		BattleCanvas battle = game.battleCanvas.GetComponent<BattleCanvas>();
+		FactoryOf(scene, 0).BuyFree();
+		// 150 drones make exactly 100 kills: 1,000 V.Points of 1,000.
+		game.AddProducts(150, 0, 150);
+		game.CalculateBattleResults();
+		Assert.Equal("100", TextOf(battle.killsText));
+		Assert.True(battle.victoryPanel.activeSelf);
+		Assert.False(battle.bonusText.activeSelf);
+	}
+
+	[Fact]
+	public void LinesOfOneShipEachSwap()
+	{
+		Scene scene = Start();
+		GameManager game = scene.manager;
+		FactoryOf(scene, 0).BuyFree();
+		game.ChangeFrontFormation(0);
+		Assert.Equal(0, game.formation[0, 0]);
+		Assert.Equal(-1, game.formation[1, 0]);
+
+		FactoryOf(scene, 1).BuyFree();
+		game.ChangeFrontFormation(1);
+		game.ChangeFrontFormation(0);
+		Assert.Equal(1, game.formation[0, 0]);
+		Assert.Equal(0, game.formation[1, 0]);
+		game.ChangeBackFormation(0);
+		Assert.Equal(0, game.formation[0, 0]);
+		Assert.Equal(1, game.formation[1, 0]);
+		Assert.Equal(-1, game.formation[0, 1]);
+	}
+
+	[Fact]
+	public void TheReinforcementClockShowsMinutesAndPaddedSecondsWhileTheBattleIsOpen()
+	{
+		Scene scene = Start();
+		GameManager game = scene.manager;
+		Text clock = game.battleCanvas.GetComponent<BattleCanvas>().reinforceTimer.GetComponent<Text>();
+		game.OpenMenu(game.battleCanvas);
+		scene.Frame(24.85f);
+		Assert.Equal("2:05", clock.text);
+		scene.Frame(15f);
+		Assert.Equal("1:50", clock.text);
+		game.CloseMenu(game.battleCanvas);
+		scene.Frame(60f);
+		Assert.Equal("1:50", clock.text);
 	}
 }

@@ -1,9 +1,9 @@
 using System.Linq;
 using Xunit;
 
-// The game keeps static state (the save, the engine's clock and keys), so tests run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
+/// <summary>
+/// The rules of the classes that stand alone: number names and the enemy.
+/// </summary>
 public class RulesTests
 {
 	[Fact]

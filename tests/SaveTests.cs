@@ -1,0 +1,53 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The rules of loading: the time away made up, and the save binder.
+/// </summary>
+public class SaveTests : Play
+{
+	[Fact]
+	public void LoadMakesUpTheTimeAwayWithRewardTimeTwiceAndWholeEnemyCycles()
+	{
+		Scene scene = Start();
+		GameManager game = scene.manager;
+		FactoryOf(scene, 0).BuyFree();
+		game.CloseTutorial(3);
+		game.GiveReward();
+		game.SaveGame();
+		Away(200);
+
+		game = Start().manager;
+		// 200 s at 150 a second, counted twice under the reward: 60 drones.
+		Assert.Equal(60, game.GetProducts(0));
+		// One 150 s cycle reinforces the enemy by 50; 50 s of the next have passed.
+		Assert.Equal(300, game.GetEnemyCount(0));
+		Assert.InRange(game.enemyTimer, 99f, 100f);
+	}
+
+	[Fact]
+	public void ASaveNamingAForeignTypeIsRefused()
+	{
+		GameManager game = Start().manager;
+		string path = Application.persistentDataPath + "/savedGame01.gd";
+		foreach (object foreign in new object[] { new ArrayList(), new List<Version>(), new Version[1] })
+		{
+			// LoadGame leaves the refused file open, so each foreign save is a new file.
+			File.Delete(path);
+			using (FileStream file = File.Create(path))
+			{
+				new BinaryFormatter().Serialize(file, foreign);
+			}
+			Assert.Throws<SerializationException>(() => game.LoadGame());
+		}
+
+		// Start goes no further: the name panel stays up.
+		Assert.True(Start().manager.namePanel.activeSelf);
+	}
+}
