@@ -1,7 +1,8 @@
 using Xunit;
 
 /// <summary>
-/// The rules of factories: costs, capacity, unlocks and what selling to investors takes back.
+/// The rules of factories: costs, capacity, unlocks, upgrades and what selling to investors takes
+/// back.
 /// </summary>
 public class EconomyTests : Play
 {
@@ -85,5 +86,28 @@ public class EconomyTests : Play
 		Assert.Equal(50 * 7 * 25, fighters.GetTotalCap());
 		game.OpenUnlocksMenu();
 		Assert.Equal("9/1100", TextOf(game.unlocksCanvas.GetComponent<UnlocksCanvas>().unlockedText));
+	}
+
+	[Fact]
+	public void UpgradesAddToTheirShipTypeOrToTheWholeFleet()
+	{
+		Scene scene = Start();
+		GameManager game = scene.manager;
+		// Tier 1: engineering 0-10, storage 11-21, production 22-32, weapons 33-42, hull 43-52;
+		// the eleventh of each of the first three is the fleet's.
+		game.EnableUpgrade(33);
+		game.EnableUpgrade(44);
+		game.EnableUpgrade(21);
+		game.UpdateInfoPanel(0);
+		Assert.Equal("4", game.offenseInfo.text);
+		Assert.Equal("5", game.defenseInfo.text);
+		game.UpdateInfoPanel(1);
+		Assert.Equal("5", game.offenseInfo.text);
+		Assert.Equal("20", game.defenseInfo.text);
+
+		FactoryOf(scene, 0).BuyFree();
+		FactoryOf(scene, 9).BuyFree();
+		Assert.Equal(100 * 4, FactoryOf(scene, 0).GetTotalCap());
+		Assert.Equal(1 * 4, FactoryOf(scene, 9).GetTotalCap());
 	}
 }

@@ -34,20 +34,25 @@ public class SaveTests : Play
 	[Fact]
 	public void ASaveNamingAForeignTypeIsRefused()
 	{
-		GameManager game = Start().manager;
 		string path = Application.persistentDataPath + "/savedGame01.gd";
-		foreach (object foreign in new object[] { new ArrayList(), new List<Version>(), new Version[1] })
+		// LoadGame leaves a refused file open, so each foreign save is written as a new file.
+		void Write(object foreign)
 		{
-			// LoadGame leaves the refused file open, so each foreign save is a new file.
 			File.Delete(path);
 			using (FileStream file = File.Create(path))
 			{
 				new BinaryFormatter().Serialize(file, foreign);
 			}
-			Assert.Throws<SerializationException>(() => game.LoadGame());
 		}
 
-		// Start goes no further: the name panel stays up.
-		Assert.True(Start().manager.namePanel.activeSelf);
+		// Start refuses it and goes no further: the name panel stays up.
+		Write(new ArrayList());
+		GameManager game = Start().manager;
+		Assert.True(game.namePanel.activeSelf);
+		foreach (object foreign in new object[] { new ArrayList(), new List<Version>(), new Version[1] })
+		{
+			Write(foreign);
+			Assert.Throws<SerializationException>(() => game.LoadGame());
+		}
 	}
 }
