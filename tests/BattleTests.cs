@@ -42,9 +42,7 @@ public class BattleTests : Play
 		Scene scene = Start();
 		GameManager game = scene.manager;
 		BattleCanvas battle = game.battleCanvas.GetComponent<BattleCanvas>();
-		FactoryOf(scene, 0).BuyFree();
-		game.AddProducts(9, 0, 100);
-		game.CalculateBattleResults();
+		Engage(scene, 9);
 		// 9 drones deal 25 pips, 4 kills over five passes; the 250 enemy drones destroy all 9.
 		Assert.Equal("-4", TextOf(battle.enemyFrontLossText[0]));
 		Assert.Equal("246", TextOf(battle.enemyFrontNumText[0]));
@@ -68,10 +66,8 @@ public class BattleTests : Play
 		Scene scene = Start();
 		GameManager game = scene.manager;
 		BattleCanvas battle = game.battleCanvas.GetComponent<BattleCanvas>();
-		FactoryOf(scene, 0).BuyFree();
 		// 150 drones make exactly 100 kills: 1,000 V.Points of 1,000.
-		game.AddProducts(150, 0, 150);
-		game.CalculateBattleResults();
+		Engage(scene, 150);
 		Assert.Equal("100", TextOf(battle.killsText));
 		Assert.True(battle.victoryPanel.activeSelf);
 		Assert.False(battle.bonusText.activeSelf);

@@ -204,9 +204,7 @@ public class JobTests : Play
 		Assert.Equal("Hire", TextOf(menu.hireText[0]));
 		Assert.True(Interactable(menu.hireButton[0]));
 
-		FactoryOf(scene, 0).BuyFree();
-		game.AddProducts(9, 0, 100);
-		game.CalculateBattleResults();
+		Engage(scene, 9);
 		double kills = 250 - game.GetEnemyCount(0);
 		Assert.True(kills > 0);
 		Assert.Equal(Math.Round(kills * 100 * (1 - 0.075)), game.credits.GetComponent<Credits>().credits);
@@ -320,9 +318,7 @@ public class JobTests : Play
 		Scene scene = Start();
 		GameManager game = scene.manager;
 		ProfileCanvas profile = game.profileCanvas.GetComponent<ProfileCanvas>();
-		FactoryOf(scene, 0).BuyFree();
-		game.AddProducts(9, 0, 100);
-		game.CalculateBattleResults();
+		Engage(scene, 9);
 		game.OpenProfileMenu();
 		Assert.True(Shown(game.profileCanvas));
 		Assert.Equal("4", TextOf(profile.sessionKills));

@@ -52,6 +52,16 @@ public abstract class Play : IDisposable
 		return canvas.GetComponent<Canvas>().enabled;
 	}
 
+	/// <summary>
+	/// Takes the free drone factory, stocks it with that many drones and engages the enemy.
+	/// </summary>
+	public static void Engage(Scene scene, int drones)
+	{
+		FactoryOf(scene, 0).BuyFree();
+		scene.manager.AddProducts(drones, 0, drones);
+		scene.manager.CalculateBattleResults();
+	}
+
 	public static void Login(Scene scene, string name)
 	{
 		scene.Find("nameInput").GetComponent<InputField>().text = name;
