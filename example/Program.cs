@@ -15,6 +15,13 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		Application.persistentDataPath = args.Length > 0 ? args[0] : Directory.GetCurrentDirectory();
+		// Unity's persistentDataPath always exists.
+		Directory.CreateDirectory(Application.persistentDataPath);
+		if (args.Length > 2)
+		{
+			Screen.width = int.Parse(args[1], CultureInfo.InvariantCulture);
+			Screen.height = int.Parse(args[2], CultureInfo.InvariantCulture);
+		}
 		Scene scene = new Scene();
 		scene.Frame();
 
@@ -26,34 +33,49 @@ public static class Program
 			{
 				continue;
 			}
-			GameObject target = words.Length > 1 ? scene.Find(words[1]) : null;
-			switch (words[0])
+			try
 			{
-				case "wait" when words.Length > 1:
-					scene.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
-					break;
-				case "key" when words.Length > 1 && Enum.TryParse(words[1], out KeyCode key):
-					Input.PressKey(key);
-					scene.Frame();
-					break;
-				case "call" when target != null && words.Length > 2:
-					Call(scene, target, words[2].Split(' ', 2));
-					break;
-				case "type" when target != null && target.GetComponent<InputField>() != null:
-					target.GetComponent<InputField>().text = words.Length > 2 ? words[2] : "";
-					break;
-				case "show" when target != null:
-					Show(target, "");
-					break;
-				case "call":
-				case "type":
-				case "show":
-					Console.WriteLine("No object " + (words.Length > 1 ? words[1] : "named") + " that can take that.");
-					break;
-				default:
-					Console.WriteLine("Unknown command: " + line.Trim());
-					break;
+				Run(scene, words, line);
 			}
+			catch (FormatException)
+			{
+				Console.WriteLine("Not a number, true or false where one is needed: " + line.Trim());
+			}
+		}
+	}
+
+	/// <summary>
+	/// Does one typed command.
+	/// </summary>
+	private static void Run(Scene scene, string[] words, string line)
+	{
+		GameObject target = words.Length > 1 ? scene.Find(words[1]) : null;
+		switch (words[0])
+		{
+			case "wait" when words.Length > 1:
+				scene.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
+				break;
+			case "key" when words.Length > 1 && Enum.TryParse(words[1], out KeyCode key):
+				Input.PressKey(key);
+				scene.Frame();
+				break;
+			case "call" when target != null && words.Length > 2:
+				Call(scene, target, words[2].Split(' ', 2));
+				break;
+			case "type" when target != null && target.GetComponent<InputField>() != null:
+				target.GetComponent<InputField>().text = words.Length > 2 ? words[2] : "";
+				break;
+			case "show" when target != null:
+				Show(target, "");
+				break;
+			case "call":
+			case "type":
+			case "show":
+				Console.WriteLine("No object " + (words.Length > 1 ? words[1] : "named") + " that can take that.");
+				break;
+			default:
+				Console.WriteLine("Unknown command: " + line.Trim());
+				break;
 		}
 	}
 
@@ -101,6 +123,8 @@ public static class Program
 		Button button = o.GetComponent<Button>();
 		Canvas canvas = o.GetComponent<Canvas>();
 		InputField input = o.GetComponent<InputField>();
+		Camera camera = o.GetComponent<Camera>();
+		Graphic graphic = o.GetComponent<Graphic>();
 		if (text != null)
 		{
 			line += ", text \"" + text.text.Replace("\n", "\\n") + "\"";
@@ -121,10 +145,27 @@ public static class Program
 		{
 			line += ", input \"" + input.text + "\"";
 		}
+		if (camera != null)
+		{
+			line += ", rect " + Number(camera.rect.x) + " " + Number(camera.rect.y) + " " + Number(camera.rect.width) + " " + Number(camera.rect.height);
+		}
+		foreach (AudioSource source in o.components.OfType<AudioSource>().Where(s => s.isPlaying))
+		{
+			line += ", sound " + (source.clip != null ? source.clip.name + " " : "") + "at " + Number(source.volume);
+		}
+		if (graphic != null && graphic.alpha != 1f)
+		{
+			line += ", alpha " + Number(graphic.alpha);
+		}
 		Console.WriteLine(line);
 		foreach (GameObject child in o.children)
 		{
 			Show(child, indent + "  ");
 		}
+	}
+
+	private static string Number(float value)
+	{
+		return value.ToString("0.###", CultureInfo.InvariantCulture);
 	}
 }
