@@ -1668,6 +1668,7 @@ public class GameManager : MonoBehaviour {
 		for (int i = innerID; i < 9; i++) {
 			formation[outerID,i] = formation[outerID,(i+1)];
 		}
+		formation[outerID,(maxFormation-1)] = -1;
 		
 		UpdateBattleMenu ();
 	}

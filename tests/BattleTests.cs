@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine.UI;
 using Xunit;
 
@@ -92,6 +93,20 @@ public class BattleTests : Play
 		Assert.Equal(0, game.formation[0, 0]);
 		Assert.Equal(1, game.formation[1, 0]);
 		Assert.Equal(-1, game.formation[0, 1]);
+	}
+
+	[Fact]
+	public void SellingATypeFromAFullFrontLineShiftsTheRestAndEmptiesTheLastSlot()
+	{
+		Scene scene = Start();
+		GameManager game = scene.manager;
+		for (int i = 0; i < 10; i++)
+		{
+			FactoryOf(scene, i).BuyFree();
+		}
+		game.OpenInvestorsConfirmationPanel(0);
+		game.ConfirmInvestors(true);
+		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, -1 }, Enumerable.Range(0, 10).Select(i => game.formation[0, i]));
 	}
 
 	[Fact]
