@@ -15,9 +15,7 @@ public class BattleSoundEffect : MonoBehaviour {
     public void PlaySound()
     {
         source.volume = volume.soundVol;
-        // Random.Range with int bounds excludes the maximum, so only the first three clips can be
-        // picked.
-        source.clip = sounds[Random.Range(0, 3)];
+        source.clip = sounds[Random.Range(0, sounds.Length)];
         // The delay lets the clip start shortly after the triggering action.
         source.PlayDelayed(0.3f);
     }

@@ -317,9 +317,9 @@ public class Factory : MonoBehaviour
 
 	public void UpdateTotalCap()
 	{
-		// With amount 0 totalCap is 0, so the fill ratio below divides by zero.
 		totalCap = capacity * capacityMod * amount;
 		productsText.GetComponent<Text>().text = numbers.GetNames(manager.GetProducts(ID), 3);
-		productsBar.GetComponent<Image>().fillAmount = (float)(manager.GetProducts(ID) / totalCap);
+		// With no factories totalCap is 0 and the bar is empty.
+		productsBar.GetComponent<Image>().fillAmount = totalCap > 0 ? (float)(manager.GetProducts(ID) / totalCap) : 0f;
 	}
 }

@@ -201,8 +201,7 @@ public class GameManager : MonoBehaviour {
 		profileCanvas.GetComponent<Canvas> ().enabled = false;
 
 		//If the save file is found then load the game, override the first time play prompts and set the appropriate player name
-		if (File.Exists (Application.persistentDataPath + "/savedGame01.gd")) {
-			LoadGame ();
+		if (File.Exists (Application.persistentDataPath + "/savedGame01.gd") && LoadGame ()) {
 			ClosePanel(namePanel);
 			OpenPanel(gamePanel);
 			gameTitle.SetActive(false);
@@ -267,7 +266,7 @@ public class GameManager : MonoBehaviour {
 		ShowUnlockAlert ();
 	}
 
-	void OnGui() {
+	void OnGUI() {
 		if (paused) {
 			SaveGame();
 		}
@@ -277,8 +276,8 @@ public class GameManager : MonoBehaviour {
 		paused = pauseStatus;
 	}
 
-	void OnApplicationFocus(bool pauseStatus) {
-		paused = pauseStatus;
+	void OnApplicationFocus(bool hasFocus) {
+		paused = !hasFocus;
 	}
 
 	//Make a list of All unlocks that can happen in the game and initialize their values
@@ -505,14 +504,14 @@ public class GameManager : MonoBehaviour {
 		// the fraction of battle earnings taken as commission. List order is the index saved as
 		// the commander.
 		commanders.Add(new Commanders("A.I. Kitana", 0.0, new float[]{1.5f,1,1,1,1,1,1,1,1,1}, new float[]{1,1,1,1,1,1,1,1,1,1}, "Drones +50% Offense", "Icons/A_02"));
-		commanders.Add(new Commanders("Lieutenant Starbarks", 0.05, new float[]{0,1.5f,1.5f,1.5f,1,1,1,1,1,1}, new float[]{1,1,1,1,1,1,1,1,1,1}, "Fighters, Interceptors, Bombers +50% Offense", "Icons/F_02"));
+		commanders.Add(new Commanders("Lieutenant Starbarks", 0.05, new float[]{1,1.5f,1.5f,1.5f,1,1,1,1,1,1}, new float[]{1,1,1,1,1,1,1,1,1,1}, "Fighters, Interceptors, Bombers +50% Offense", "Icons/F_02"));
 		commanders.Add(new Commanders("Captain Raynodes", 0.075, new float[]{1,1,1,1,1,1.25f,1.25f,1,1,1}, new float[]{1,1,1,1,1,2,2,1,1,1}, "Corvettes, Frigates +25% Offense, +100% Defense", "Icons/M_02"));
 		commanders.Add(new Commanders("Captain Kehr-Erk", 0.075, new float[]{1,1,1,1,1,1,1,1,1,1}, new float[]{1,1,1,1,1,1,1.75f,1.75f,1.75f,1}, "Frigates, Destroyers, Cruisers +75% Defense", "Icons/M_07"));
 		commanders.Add(new Commanders("Commander Chepard", 0.1, new float[]{2,1,1,1,1,1,2,1,1,1}, new float[]{2,1,1,1,1,1,2,1,1,1}, "Drones, Frigates +100% Offense/Defense", "Icons/M_08"));
-		commanders.Add(new Commanders("Commander Kays", 0.1, new float[]{1.5f,1.5f,1.5f,1.5f,1.5f,1.5f,1.5f,2.5f,1.5f,1.5f}, new float[]{0.5f,0.5f,0.5f,0.5f,0.5f,0.5f,0.5f,2.5f,0.5f,0.5f}, "(Frigates +150% Offense/Defense) (Everything else +50% Offense, -50% Defense)", "Icons/F_11"));
-		commanders.Add(new Commanders("General Bahn Sawlo", 0.15, new float[]{1,0.5f,1,1,2,3,1,1,1,1}, new float[]{1,0.5f,1,1,2,3,0.5f,0.5f,0.5f,1}, "(Gunships, Corvettes +200% Offense/Defense) (Frigates, Destroyers, Cruisers -50% Defense)", "Icons/M_01"));
+		commanders.Add(new Commanders("Commander Kays", 0.1, new float[]{1.5f,1.5f,1.5f,1.5f,1.5f,1.5f,2.5f,1.5f,1.5f,1.5f}, new float[]{0.5f,0.5f,0.5f,0.5f,0.5f,0.5f,2.5f,0.5f,0.5f,0.5f}, "(Frigates +150% Offense/Defense) (Everything else +50% Offense, -50% Defense)", "Icons/F_11"));
+		commanders.Add(new Commanders("General Bahn Sawlo", 0.15, new float[]{1,1,1,1,3,3,1,1,1,1}, new float[]{1,1,1,1,3,3,0.5f,0.5f,0.5f,1}, "(Gunships, Corvettes +200% Offense/Defense) (Frigates, Destroyers, Cruisers -50% Defense)", "Icons/M_01"));
 		commanders.Add(new Commanders("Admiral Udama", 0.2, new float[]{1,1.75f,1.75f,1,1,1,1,1,2.5f,1}, new float[]{1,1,1,1,1,1,1,1,2.5f,1}, "(Fighters, Interceptors +75% Offense) (Cruisers +150% Offense/Defense)", "Icons/M_05"));
-		commanders.Add(new Commanders("Admiral Ying", 0.2, new float[]{0.25f,0.25f,0.25f,0.25f,0.25f,0.25f,0.25f,0.25f,0.25f,0.25f}, new float[]{0.25f,0.25f,0.25f,0.25f,0.25f,0.25f,0.25f,0.25f,0.25f,0.25f}, "Everything +25% Offense/Defense", "Icons/M_03"));
+		commanders.Add(new Commanders("Admiral Ying", 0.2, new float[]{1.25f,1.25f,1.25f,1.25f,1.25f,1.25f,1.25f,1.25f,1.25f,1.25f}, new float[]{1.25f,1.25f,1.25f,1.25f,1.25f,1.25f,1.25f,1.25f,1.25f,1.25f}, "Everything +25% Offense/Defense", "Icons/M_03"));
 		commanders.Add(new Commanders("Grand Admiral Blackbar", 0.25, new float[]{1,1.5f,1.5f,1.5f,1,1,1.5f,1.5f,1.5f,1}, new float[]{1,1.5f,1.5f,1.5f,1,1,1.5f,1.5f,1.5f,1}, "Fighters, Interceptors, Bombers, Frigates, Destroyers, Cruisers + 50% Offense/Defense", "Icons/K_02"));
 		commanders.Add(new Commanders("Lord Fader", 0.35, new float[]{1,1,3,1,1,1,1,1,1,3}, new float[]{1,1,3,1,1,1,1,1,1,3}, "Interceptors, Dreadnoughts +200% Offense/Defense", "Icons/A_17"));
 		commanders.Add(new Commanders("The Dorktor", 0.5, new float[]{0.5f,0.5f,0.5f,0.5f,0.5f,0.5f,0.5f,0.5f,0.5f,0.5f}, new float[]{2.5f,2.5f,2.5f,2.5f,2.5f,2.5f,2.5f,2.5f,2.5f,2.5f}, "Everything +150% Defense, -50% Offense", "Icons/A_12"));
@@ -768,6 +767,10 @@ public class GameManager : MonoBehaviour {
 	public void PurchaseUpgrade (int index) {
 		// The menu slot index is mapped to the list index that UpdateUpgradesMenu recorded.
 		int curr = upgradesCanvas.GetComponent<UpgradesCanvas>().num[index];
+		// A slot with no locked upgrade left to show holds -1 and sells nothing.
+		if (curr == -1) {
+			return;
+		}
 		credits.GetComponent<Credits> ().SubtractCredits (upgrades [curr].cost);
 		EnableUpgrade (curr);
 	}
@@ -1338,16 +1341,24 @@ public class GameManager : MonoBehaviour {
 		}
 	}
 	
-	public void LoadGame() {
+	// A save that is corrupt or that the binder refuses loads nothing, and Start begins a new game.
+	public bool LoadGame() {
 		BinaryFormatter bf = new BinaryFormatter();
 		// The binder must be set before Deserialize, since it limits which types the file can
 		// instantiate.
 		bf.Binder = new SaveGameBinder();
-		FileStream file = File.Open(Application.persistentDataPath + "/savedGame01.gd", FileMode.Open);
-		save = (Saves)bf.Deserialize(file);
-		file.Close();
+		using (FileStream file = File.Open(Application.persistentDataPath + "/savedGame01.gd", FileMode.Open)) {
+			try {
+				save = (Saves)bf.Deserialize(file);
+			}
+			catch (SerializationException e) {
+				Debug.Log(e.Message);
+				return false;
+			}
+		}
 		
 		LoadData();
+		return true;
 	}
 
 	
@@ -1397,7 +1408,8 @@ public class GameManager : MonoBehaviour {
 		for (int i = 0; i < maxFormation; i++) {
 			// j carries over between slots, so the ten slots show the next ten locked upgrades in
 			// list order. num maps each slot back to its list index.
-			for (; j < upgrades.Count - 1; j++) {
+			tempCanvas.num[i] = -1;
+			for (; j < upgrades.Count; j++) {
 				if (!upgrades[j].unlocked) {
 					tempCanvas.nameText[i].GetComponent<Text>().text = upgrades[j].name;
 					tempCanvas.priceText[i].GetComponent<Text>().text = "$" + numbers.GetNames(upgrades[j].cost,2);
@@ -1652,7 +1664,9 @@ public class GameManager : MonoBehaviour {
 	public void RemoveUnitFromFormations(int num) {
 
 		int outerID = 0;
-		int innerID = 0;
+		// For a type in neither line the shift below starts at the empty last front slot and moves
+		// nothing.
+		int innerID = maxFormation - 1;
 		//find ID
 		for (int i = 0; i < 2; i++) {
 			for (int j = 0; j < maxFormation; j++) {
@@ -1749,26 +1763,32 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	public void ResetUnlocks(int ID) {
-		// Strips this factory's mods from every unlocked entry of its own category and of the
-		// fleet category and marks those entries locked. The progress check then enables whatever
-		// the current amounts still meet.
+		// Strips the mods of every unlocked entry of this factory's own category from it, and of
+		// the fleet category from all ten factories, as EnableUnlock gave them, and marks those
+		// entries locked. The progress check then enables whatever the current amounts still meet.
 		for (int i = 0; i < unlocks.Count; i++)
 		{
 			if (unlocks[i].unlocked)
 			{
 				if (unlocks[i].category == ID || unlocks[i].category == maxFormation)
 				{
-					if (unlocks[i].outputMod > 0)
+					for (int f = 0; f < maxFormation; f++)
 					{
-						factories[ID].GetComponent<Factory>().ReduceOutputMod(unlocks[i].outputMod);
-					}
-					if (unlocks[i].speedMod > 0)
-					{
-						factories[ID].GetComponent<Factory>().ReduceSpeedMod(unlocks[i].speedMod);
-					}
-					if (unlocks[i].capMod > 0)
-					{
-						factories[ID].GetComponent<Factory>().ReduceCapacityMod(unlocks[i].capMod);
+						if (f == ID || unlocks[i].category == maxFormation)
+						{
+							if (unlocks[i].outputMod > 0)
+							{
+								factories[f].GetComponent<Factory>().ReduceOutputMod(unlocks[i].outputMod);
+							}
+							if (unlocks[i].speedMod > 0)
+							{
+								factories[f].GetComponent<Factory>().ReduceSpeedMod(unlocks[i].speedMod);
+							}
+							if (unlocks[i].capMod > 0)
+							{
+								factories[f].GetComponent<Factory>().ReduceCapacityMod(unlocks[i].capMod);
+							}
+						}
 					}
 					unlocks[i].unlocked = false;
 				}
@@ -1902,7 +1922,7 @@ public class GameManager : MonoBehaviour {
 
 		rewardTimer = 0;
 		//If the player is still waiting for an enemy tranformation then increment this as well
-		int count2 = (int)Math.Round(timeAdded/updateTime);
+		int count2 = (int)Math.Floor(timeAdded/updateTime);
 		enemyTimer = updateTime - (timeAdded - updateTime*count2);
 		if (count2 > 0) {
 			enemy.UpdateEnemy(count2);

@@ -10,6 +10,10 @@ public class BattleTests : Play
 {
 	private const int Kitana = 0;	// Drones +50% Offense
 	private const int KehrErk = 3;	// no offense mods
+	private const int Starbarks = 1;	// Fighters, Interceptors, Bombers +50% Offense
+	private const int Kays = 5;	// Frigates +150% Offense/Defense, everything else +50% Offense
+	private const int BahnSawlo = 6;	// Gunships, Corvettes +200% Offense/Defense
+	private const int Ying = 8;	// Everything +25% Offense/Defense
 
 	// Fighters hold the front; drones, when there are any, the back. Returns the enemy's kills
 	// taken in one engagement against the first enemy, 250 drones.
@@ -30,11 +34,36 @@ public class BattleTests : Play
 		return 250 - game.GetEnemyCount(0);
 	}
 
+	// The enemy's kills taken by that many ships of one type alone, under the commander.
+	private static double EnemyLossesTo(int commander, int type, double ships)
+	{
+		Scene scene = Start();
+		GameManager game = scene.manager;
+		FactoryOf(scene, type).BuyFree();
+		game.AddProducts(ships, type, ships);
+		game.HireCommander(commander);
+		game.CalculateBattleResults();
+		return 250 - game.GetEnemyCount(0);
+	}
+
 	[Fact]
 	public void CommanderRaisesTheOffenseOfItsShipTypeWhereverItStands()
 	{
 		Assert.Equal(EnemyLosses(KehrErk, false), EnemyLosses(Kitana, false));
 		Assert.True(EnemyLosses(Kitana, true) > EnemyLosses(KehrErk, true));
+	}
+
+	// As the description says, so many ships under the commander kill as many as that many times
+	// its offense mod do under a commander with no offense mods.
+	[Theory]
+	[InlineData(Starbarks, 0, 40, 40)]
+	[InlineData(Ying, 0, 40, 50)]
+	[InlineData(Kays, 6, 1, 2.5)]
+	[InlineData(BahnSawlo, 4, 2, 6)]
+	[InlineData(BahnSawlo, 1, 40, 40)]
+	public void ACommandersOffenseModIsTheOneItsDescriptionGives(int commander, int type, double ships, double unledShips)
+	{
+		Assert.Equal(EnemyLossesTo(KehrErk, type, unledShips), EnemyLossesTo(commander, type, ships));
 	}
 
 	[Fact]
@@ -105,6 +134,10 @@ public class BattleTests : Play
 			FactoryOf(scene, i).BuyFree();
 		}
 		game.OpenInvestorsConfirmationPanel(0);
+		game.ConfirmInvestors(true);
+		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, -1 }, Enumerable.Range(0, 10).Select(i => game.formation[0, i]));
+
+		// Selling a type that stands in neither line leaves the lines as they are.
 		game.ConfirmInvestors(true);
 		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, -1 }, Enumerable.Range(0, 10).Select(i => game.formation[0, i]));
 	}

@@ -78,14 +78,19 @@ public class EconomyTests : Play
 		game.ConfirmInvestors(false);
 		Assert.Equal(25, drones.amount);
 
-		// Selling the drones takes back their own unlock and the fleet unlock from them alone.
+		// Selling the drones takes back their own unlock, and the fleet unlock from every type.
 		game.OpenInvestorsConfirmationPanel(0);
 		game.ConfirmInvestors(true);
 		drones.BuyFree();
 		Assert.Equal(100, drones.GetTotalCap());
-		Assert.Equal(50 * 7 * 25, fighters.GetTotalCap());
+		Assert.Equal(50 * 4 * 25, fighters.GetTotalCap());
 		game.OpenUnlocksMenu();
 		Assert.Equal("9/1100", TextOf(game.unlocksCanvas.GetComponent<UnlocksCanvas>().unlockedText));
+
+		// Back at 25 drones, each type has the fleet unlock once again.
+		drones.BuyFree(24);
+		Assert.Equal(100 * 7 * 25, drones.GetTotalCap());
+		Assert.Equal(50 * 7 * 25, fighters.GetTotalCap());
 	}
 
 	[Fact]

@@ -481,7 +481,7 @@ public class JobTests : Play
 		Assert.True(battle.buttonSource.isPlaying);
 		Assert.True(battle.source.isPlaying);
 		Assert.Equal(0.3f, battle.source.volume);
-		Assert.Contains(battle.source.clip, battle.sounds[0..3]);
+		Assert.Contains(battle.source.clip, battle.sounds);
 
 		game.ShowVictoryPanel();
 		AudioSource music = game.musicPlayer.GetComponent<MusicPlayer>().source;

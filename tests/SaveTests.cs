@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
@@ -35,24 +34,32 @@ public class SaveTests : Play
 	public void ASaveNamingAForeignTypeIsRefused()
 	{
 		string path = Application.persistentDataPath + "/savedGame01.gd";
-		// LoadGame leaves a refused file open, so each foreign save is written as a new file.
 		void Write(object foreign)
 		{
-			File.Delete(path);
 			using (FileStream file = File.Create(path))
 			{
 				new BinaryFormatter().Serialize(file, foreign);
 			}
 		}
 
-		// Start refuses it and goes no further: the name panel stays up.
+		// Start refuses it and begins a new game: the name panel stays up, ship 2 is locked.
 		Write(new ArrayList());
-		GameManager game = Start().manager;
+		Scene scene = Start();
+		GameManager game = scene.manager;
 		Assert.True(game.namePanel.activeSelf);
+		Assert.False(Interactable(FactoryOf(scene, 1).firstBuyButton));
 		foreach (object foreign in new object[] { new ArrayList(), new List<Version>(), new Version[1] })
 		{
 			Write(foreign);
-			Assert.Throws<SerializationException>(() => game.LoadGame());
+			Assert.False(game.LoadGame());
 		}
+		// A corrupt save is refused too.
+		File.WriteAllText(path, "garbage");
+		Assert.False(game.LoadGame());
+
+		// Each refused file was closed, so the new game saves over it and the next start loads that.
+		game.CloseTutorial(3);
+		game.SaveGame();
+		Assert.False(Start().manager.namePanel.activeSelf);
 	}
 }
