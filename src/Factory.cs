@@ -63,42 +63,42 @@ public class Factory : MonoBehaviour
 				timer %= timecap;
 
 				// Convert time to hours:minutes:seconds
-				int timeInMs = (int)((timecap - timer) / outputPerSec);
-				int sec, hrs;
-				sec = timeInMs / 60;
-				timeInMs %= 60;
-				hrs = sec / 60;
-				sec %= 60;
+				int seconds = (int)((timecap - timer) / outputPerSec);
+				int minutes, hours;
+				minutes = seconds / 60;
+				seconds %= 60;
+				hours = minutes / 60;
+				minutes %= 60;
 				string temp;
 
 				// 0:00:00
-				if (hrs < 10)
+				if (hours < 10)
 				{
-					temp = "0" + hrs + ":";
+					temp = "0" + hours + ":";
 				}
 				else
 				{
-					temp = hrs + ":";
+					temp = hours + ":";
 				}
 
 				// 0:00:00
-				if (sec < 10)
+				if (minutes < 10)
 				{
-					temp += "0" + sec + ":";
+					temp += "0" + minutes + ":";
 				}
 				else
 				{
-					temp += sec + ":";
+					temp += minutes + ":";
 				}
 
 				// 0:00:00
-				if (timeInMs < 10)
+				if (seconds < 10)
 				{
-					temp += "0" + timeInMs;
+					temp += "0" + seconds;
 				}
 				else
 				{
-					temp += timeInMs;
+					temp += seconds;
 				}
 
 				progressBarImage.fillAmount = timer / timecap;
@@ -132,7 +132,6 @@ public class Factory : MonoBehaviour
 
 	public string GetBaseCostAmounts()
 	{
-		NumberNames numbers = new NumberNames();
 		return numbers.GetNames(baseCost, 2);
 	}
 
@@ -151,9 +150,9 @@ public class Factory : MonoBehaviour
 		speedMod += add;
 	}
 
-	public void ReduceSpeedMod(float add)
+	public void ReduceSpeedMod(float sub)
 	{
-		speedMod -= add;
+		speedMod -= sub;
 	}
 
 	public void AddOutputMod(int add)
@@ -162,9 +161,9 @@ public class Factory : MonoBehaviour
 		UpdateOutputText();
 	}
 
-	public void ReduceOutputMod(int add)
+	public void ReduceOutputMod(int sub)
 	{
-		outputMod -= add;
+		outputMod -= sub;
 		UpdateOutputText();
 	}
 
@@ -184,9 +183,9 @@ public class Factory : MonoBehaviour
 		UpdateTotalCap();
 	}
 
-	public void ReduceCapacityMod(int add)
+	public void ReduceCapacityMod(int sub)
 	{
-		capacityMod -= add;
+		capacityMod -= sub;
 		UpdateTotalCap();
 	}
 
@@ -272,7 +271,6 @@ public class Factory : MonoBehaviour
 
 	public void DebugCosts()
 	{
-		NumberNames numbers = new NumberNames();
 		Debug.Log(ID + ": " + numbers.GetNames(baseCost, 3));
 		Debug.Log(ID + ": " + numbers.GetNames(cost[0], 3));
 		Debug.Log(ID + ": " + numbers.GetNames(cost[1], 3));
@@ -282,7 +280,6 @@ public class Factory : MonoBehaviour
 	public void SetCurrentCosts()
 	{
 		// Set single cost
-		NumberNames numbers = new NumberNames();
 		// Single price grows geometrically: baseCost * coefficient^amount, e.g. base 100 with
 		// coefficient 1.1 and 2 owned costs 121.
 		if (amount != 0)
@@ -303,7 +300,6 @@ public class Factory : MonoBehaviour
 
 	public void UpdateUI(int buyMode)
 	{
-		NumberNames numbers = new NumberNames();
 		if (amount > 0)
 		{
 			costText.GetComponent<Text>().text = "$" + numbers.GetNames(cost[buyMode], 2);
