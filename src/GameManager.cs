@@ -327,8 +327,7 @@ public class GameManager : MonoBehaviour {
 			} else {
 				req += 500;
 				singleOutput = 4;
-				// Here oldOutput is maxFormation, 10, and it moves with that constant.
-				oldOutput = maxFormation;
+				oldOutput = 10;
 				speedMod = 0.2f;
 			}
 
@@ -405,7 +404,7 @@ public class GameManager : MonoBehaviour {
 		// each being the Overall category 10), then 10 weapons and 10 hull. List order is the save
 		// format: LoadData reapplies save.upgrades by index, and UpdateUpgradesMenu offers locked
 		// entries in this order.
-		while (i <= maxFormation)
+		while (i <= 10)
 		{
 			for (int k = 0; k < 11; k++)
 			{
@@ -414,15 +413,13 @@ public class GameManager : MonoBehaviour {
 				// upgrade costs floor(25,000 × 1.1) = 27,500. The last Mk.1 (j = 53) costs about
 				// 3.9 million. The first Mk.2 (j = 54, exponent 108) costs about 740 million.
 				cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
-				// maxFormation-8 evaluates to 2 here, and maxFormation-7 evaluates to 3 on the
-				// storage line. Both change if maxFormation does.
-				upgrades.Add(new Upgrades("Improved " + upg[k] + " Engineering Mk." + i, k, cost, maxFormation-8, 0, 0f, 0, 0, icons[k], names[k]));
+				upgrades.Add(new Upgrades("Improved " + upg[k] + " Engineering Mk." + i, k, cost, 2, 0, 0f, 0, 0, icons[k], names[k]));
 				j++;
 			}
 			for (int k = 0; k < 11; k++)
 			{
 				cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
-				upgrades.Add(new Upgrades("Improved " + upg[k] + " Storage Mk." + i, k, cost, 0, maxFormation-7, 0f, 0, 0, icons[k], names[k]));
+				upgrades.Add(new Upgrades("Improved " + upg[k] + " Storage Mk." + i, k, cost, 0, 3, 0f, 0, 0, icons[k], names[k]));
 				j++;
 			}
 			for (int k = 0; k < 11; k++)
@@ -442,8 +439,7 @@ public class GameManager : MonoBehaviour {
 			upgrades.Add(new Upgrades("Improved " + upg[2] + " Weapons Mk." + i,  2, cost, 0, 0, 0f, 4, 0, icons[2], names[2]));
 			j++;
 			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
-			// maxFormation stands here for the value 10 and changes with it.
-			upgrades.Add(new Upgrades("Improved " + upg[3] + " Weapons Mk." + i,  3, cost, 0, 0, 0f, maxFormation, 0, icons[3], names[3]));
+			upgrades.Add(new Upgrades("Improved " + upg[3] + " Weapons Mk." + i,  3, cost, 0, 0, 0f, 10, 0, icons[3], names[3]));
 			j++;
 			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[4] + " Weapons Mk." + i,  4, cost, 0, 0, 0f, 25, 0, icons[4], names[4]));
@@ -558,7 +554,7 @@ public class GameManager : MonoBehaviour {
 			tempFactory.firstBuyText.GetComponent<Text>().text = products[1].name + "\n$" + tempFactory.GetBaseCostAmounts();
 			tempFactory.SetCurrentCosts();
 		/****************************************************************/
-		products.Add(new Products("Interceptors", "03_interceptor", 3, maxFormation, 35));
+		products.Add(new Products("Interceptors", "03_interceptor", 3, 10, 35));
 			tempFactory = factories[2].GetComponent<Factory>();
 			tempFactory.output = 1;
 			tempFactory.capacity = 40;
@@ -635,7 +631,7 @@ public class GameManager : MonoBehaviour {
 			tempFactory.firstBuyText.GetComponent<Text>().text = products[8].name + "\n$" + tempFactory.GetBaseCostAmounts();
 			tempFactory.SetCurrentCosts();
 		/****************************************************************/
-		products.Add(new Products("Dreadnoughts", "10_dreadnought", maxFormation, 2500, 10000));
+		products.Add(new Products("Dreadnoughts", "10_dreadnought", 10, 2500, 10000));
 			tempFactory = factories[9].GetComponent<Factory>();
 			tempFactory.output = 1;
 			tempFactory.capacity = 1;
@@ -1679,7 +1675,7 @@ public class GameManager : MonoBehaviour {
 			}
 		}
 		//replace any units after it
-		for (int i = innerID; i < 9; i++) {
+		for (int i = innerID; i < (maxFormation-1); i++) {
 			formation[outerID,i] = formation[outerID,(i+1)];
 		}
 		formation[outerID,(maxFormation-1)] = -1;
@@ -1689,7 +1685,7 @@ public class GameManager : MonoBehaviour {
 	
 	public void AddUnitToFormation(int num) {
 		bool isIn = false;
-		for (int i = 0; i < 10; i++) {
+		for (int i = 0; i < maxFormation; i++) {
 			if (formation[0,i] == num || formation[1,i]==num) {
 				isIn = true;
 				break;
@@ -1699,7 +1695,7 @@ public class GameManager : MonoBehaviour {
 		if (!isIn) {
 			// Only the front line takes new units, and a unit already in either line is not added
 			// twice.
-			for (int i = 0; i < 10; i++) {
+			for (int i = 0; i < maxFormation; i++) {
 				if (formation[0,i]==-1 || formation[0,i] == num) {
 					formation[0,i] = num;
 					break;
