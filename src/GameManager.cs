@@ -284,8 +284,8 @@ public class GameManager : MonoBehaviour {
 	void InitUnlocks() {
 		int level = 1;
 		int req = 0;
-		int singleOutput = 0;
-		int oldOutput = 0;
+		int outputMod = 0;
+		int capMod = 0;
 		float speedMod = 0f;
 		UnlocksCanvas temp = unlocksCanvas.GetComponent<UnlocksCanvas>();
 
@@ -306,28 +306,28 @@ public class GameManager : MonoBehaviour {
 				// 75 and 100; level 5 needs 150; level 10 needs 450; level 25 needs 2,200; level
 				// 50 needs 11,100; level 100 needs 36,100.
 				req += 25;
-				singleOutput = 2;
-				oldOutput = 3;
+				outputMod = 2;
+				capMod = 3;
 				speedMod = 0.03f;
 			} else if (level < 10) {
 				req += 50;
-				singleOutput = 2;
-				oldOutput = 4;
+				outputMod = 2;
+				capMod = 4;
 				speedMod = 0.05f;
 			} else if (level < 25) {
 				req += 100;
-				singleOutput = 2;
-				oldOutput = 4;
+				outputMod = 2;
+				capMod = 4;
 				speedMod = 0.075f;
 			} else if (level < 50) {
 				req += 350;
-				singleOutput = 3;
-				oldOutput = 5;
+				outputMod = 3;
+				capMod = 5;
 				speedMod = 0.1f;
 			} else {
 				req += 500;
-				singleOutput = 4;
-				oldOutput = 10;
+				outputMod = 4;
+				capMod = 10;
 				speedMod = 0.2f;
 			}
 
@@ -338,52 +338,52 @@ public class GameManager : MonoBehaviour {
 				// the same requirement and mods.
 				switch (level % 16) {
 					case 1:
-						unlocks.Add(new Unlocks(i, level, names[i], req, 0, oldOutput, 0f));
+						unlocks.Add(new Unlocks(i, level, names[i], req, 0, capMod, 0f));
 						break;
 					case 2:
-						unlocks.Add(new Unlocks(i, level, names[i], req, singleOutput, 0, 0f));
+						unlocks.Add(new Unlocks(i, level, names[i], req, outputMod, 0, 0f));
 						break;
 					case 3:
 						unlocks.Add(new Unlocks(i, level, names[i], req, 0, 0, speedMod));
 						break;
 					case 4:
-						unlocks.Add(new Unlocks(i, level, names[i], req, singleOutput, oldOutput, 0f));
+						unlocks.Add(new Unlocks(i, level, names[i], req, outputMod, capMod, 0f));
 						break;
 					case 5:
-						unlocks.Add(new Unlocks(i, level, names[i], req, 0, oldOutput, 0f));
+						unlocks.Add(new Unlocks(i, level, names[i], req, 0, capMod, 0f));
 						break;
 					case 6:
-						unlocks.Add(new Unlocks(i, level, names[i], req, singleOutput, 0, 0f));
+						unlocks.Add(new Unlocks(i, level, names[i], req, outputMod, 0, 0f));
 						break;
 					case 7:
 						unlocks.Add(new Unlocks(i, level, names[i], req, 0, 0, speedMod));
 						break;
 					case 8:
-						unlocks.Add(new Unlocks(i, level, names[i], req, 0, oldOutput, speedMod));
+						unlocks.Add(new Unlocks(i, level, names[i], req, 0, capMod, speedMod));
 						break;
 					case 9:
-						unlocks.Add(new Unlocks(i, level, names[i], req, 0, oldOutput, 0f));
+						unlocks.Add(new Unlocks(i, level, names[i], req, 0, capMod, 0f));
 						break;
 					case 10:
-						unlocks.Add(new Unlocks(i, level, names[i], req, singleOutput, 0, 0f));
+						unlocks.Add(new Unlocks(i, level, names[i], req, outputMod, 0, 0f));
 						break;
 					case 11:
 						unlocks.Add(new Unlocks(i, level, names[i], req, 0, 0, speedMod));
 						break;
 					case 12:
-						unlocks.Add(new Unlocks(i, level, names[i], req, singleOutput, 0, speedMod));
+						unlocks.Add(new Unlocks(i, level, names[i], req, outputMod, 0, speedMod));
 						break;
 					case 13:
-						unlocks.Add(new Unlocks(i, level, names[i], req, 0, oldOutput, 0f));
+						unlocks.Add(new Unlocks(i, level, names[i], req, 0, capMod, 0f));
 						break;
 					case 14:
-						unlocks.Add(new Unlocks(i, level, names[i], req, singleOutput, 0, 0f));
+						unlocks.Add(new Unlocks(i, level, names[i], req, outputMod, 0, 0f));
 						break;
 					case 15:
 						unlocks.Add(new Unlocks(i, level, names[i], req, 0, 0, speedMod));
 						break;
 					default:
-						unlocks.Add(new Unlocks(i, level, names[i], req, singleOutput, oldOutput, speedMod));
+						unlocks.Add(new Unlocks(i, level, names[i], req, outputMod, capMod, speedMod));
 						break;
 				}
 			}
@@ -396,7 +396,7 @@ public class GameManager : MonoBehaviour {
 		int i = 1;
 		int j = 1;
 		double cost = 0;
-		double bonus = 25000;
+		double baseCost = 25000;
 		double costCoeff = 1.1;
 		string[] upg = {"Drone", "Fighter", "Interceptor", "Bomber", "Gunship", "Corvette", "Frigate", "Destroyer", "Cruiser", "Dreadnought", "Overall"};
 
@@ -412,82 +412,82 @@ public class GameManager : MonoBehaviour {
 				// more than the one before, and tiers jump sharply. Example: the first Mk.1
 				// upgrade costs floor(25,000 × 1.1) = 27,500. The last Mk.1 (j = 53) costs about
 				// 3.9 million. The first Mk.2 (j = 54, exponent 108) costs about 740 million.
-				cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+				cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 				upgrades.Add(new Upgrades("Improved " + upg[k] + " Engineering Mk." + i, k, cost, 2, 0, 0f, 0, 0, icons[k], names[k]));
 				j++;
 			}
 			for (int k = 0; k < 11; k++)
 			{
-				cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+				cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 				upgrades.Add(new Upgrades("Improved " + upg[k] + " Storage Mk." + i, k, cost, 0, 3, 0f, 0, 0, icons[k], names[k]));
 				j++;
 			}
 			for (int k = 0; k < 11; k++)
 			{
-				cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+				cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 				upgrades.Add(new Upgrades("Improved " + upg[k] + " Production Mk." + i, k, cost, 0, 0, 0.1f, 0, 0, icons[k], names[k]));
 				j++;
 			}
 			//weapon
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[0] + " Weapons Mk." + i,  0, cost, 0, 0, 0f, 1, 0, icons[0], names[0]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[1] + " Weapons Mk." + i,  1, cost, 0, 0, 0f, 2, 0, icons[1], names[1]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[2] + " Weapons Mk." + i,  2, cost, 0, 0, 0f, 4, 0, icons[2], names[2]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[3] + " Weapons Mk." + i,  3, cost, 0, 0, 0f, 10, 0, icons[3], names[3]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[4] + " Weapons Mk." + i,  4, cost, 0, 0, 0f, 25, 0, icons[4], names[4]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[5] + " Weapons Mk." + i,  5, cost, 0, 0, 0f, 15, 0, icons[5], names[5]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[6] + " Weapons Mk." + i,  6, cost, 0, 0, 0f, 85, 0, icons[6], names[6]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[7] + " Weapons Mk." + i,  7, cost, 0, 0, 0f, 350, 0, icons[7], names[7]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[8] + " Weapons Mk." + i,  8, cost, 0, 0, 0f, 250, 0, icons[8], names[8]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[9] + " Weapons Mk." + i,  9, cost, 0, 0, 0f, 850, 0, icons[9], names[9]));
 			j++;
 			//defense
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[0] + " Hull Mk." + i,  0, cost, 0, 0, 0f, 0, 2, icons[0], names[0]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[1] + " Hull Mk." + i,  1, cost, 0, 0, 0f, 0, 5, icons[1], names[1]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[2] + " Hull Mk." + i,  2, cost, 0, 0, 0f, 0, 12, icons[2], names[2]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[3] + " Hull Mk." + i,  3, cost, 0, 0, 0f, 0, 7, icons[3], names[3]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[4] + " Hull Mk." + i,  4, cost, 0, 0, 0f, 0, 85, icons[4], names[4]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[5] + " Hull Mk." + i,  5, cost, 0, 0, 0f, 0, 100, icons[5], names[5]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[6] + " Hull Mk." + i,  6, cost, 0, 0, 0f, 0, 400, icons[6], names[6]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[7] + " Hull Mk." + i,  7, cost, 0, 0, 0f, 0, 750, icons[7], names[7]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[8] + " Hull Mk." + i,  8, cost, 0, 0, 0f, 0, 1250, icons[8], names[8]));
 			j++;
-			cost = Math.Floor(bonus * Math.Pow(costCoeff, j * i));
+			cost = Math.Floor(baseCost * Math.Pow(costCoeff, j * i));
 			upgrades.Add(new Upgrades("Improved " + upg[9] + " Hull Mk." + i,  9, cost, 0, 0, 0f, 0, 3500, icons[9], names[9]));
 			j++;
 			i++;
@@ -982,8 +982,8 @@ public class GameManager : MonoBehaviour {
 			//Enable sound effect
 			tempCanvas.engageButton.GetComponent<BattleSoundEffect>().PlaySound();
 			//Set up variables for the fight
-			double tempVariable = armyTotPips;
-			double[] sim = new double[2];
+			double firepower = armyTotPips;
+			double[] share = new double[2];
 			int tempDefense = 0;
 			int tempID = -1;
 			double tempDamage = 0;
@@ -993,7 +993,7 @@ public class GameManager : MonoBehaviour {
 			// Up to five passes let firepower left over from partial kills spread again across the
 			// surviving stacks. The loop stops early once the pool is used up or the enemy has
 			// less than one unit in total.
-			while (tempVariable > 0 && lim < 5) {
+			while (firepower > 0 && lim < 5) {
 				//Calc based on defensive damage reduction modifier and the number of ships that can take damage, front and back.
 				for (int i = 0; i < 2; i++){
 					// Each line takes its defMod share of the remaining firepower, 75% front and
@@ -1002,7 +1002,7 @@ public class GameManager : MonoBehaviour {
 					// 250 to the back. A line with no ships divides by zero, which in double
 					// yields infinity instead of throwing. That value is never read, because the
 					// line has no slots.
-					sim[i] = tempVariable * defMod[i]/enemyCount[i];
+					share[i] = firepower * defMod[i]/enemyCount[i];
 				}
 				//For both sides of the line
 				for (int j = 0; j < 2; j++) {
@@ -1012,36 +1012,36 @@ public class GameManager : MonoBehaviour {
 						if (tempID != -1) {
 							tempDefense = enemy.army[tempID].GetIndividualDefense();
 							//Inflict damage
-							if (sim[j] >= tempDefense) {
+							if (share[j] >= tempDefense) {
 								// Kills are whole units and never exceed the stack. Example: a
 								// 375-pip share against defense 50, with itemBonus[4] at 1, kills
 								// 7 and consumes 350 pips. The 25 left over stay in the pool for
 								// the next pass. A share below one unit's defense kills nothing
 								// and is spent anyway.
-								tempDamage = Math.Round(Math.Min(enemy.army[tempID].num, Math.Floor(sim[j]/(tempDefense*itemBonus[4]))), 0);
-								tempVariable -= tempDamage * tempDefense;
+								tempDamage = Math.Round(Math.Min(enemy.army[tempID].num, Math.Floor(share[j]/(tempDefense*itemBonus[4]))), 0);
+								firepower -= tempDamage * tempDefense;
 								enemyKills[tempID] += tempDamage;
 								enemy.army[tempID].num -= Math.Min(enemy.army[tempID].num, tempDamage);
 							}
 							else {
-								tempVariable -= sim[j];
+								firepower -= share[j];
 							}
 						}
 					}
 				}
 				//sum up to see if the enemy has any remaining firing units
 				if (GetTotalEnemyUnits() < 1) {
-					tempVariable = 0;
+					firepower = 0;
 				}
 				lim++;
 			}
 			
 			//Back up above loops to inflict damage to the army formation
-			tempVariable = enemyTotPips;
+			firepower = enemyTotPips;
 			lim = 0;
-			while (tempVariable > 0 && lim < 5) {
+			while (firepower > 0 && lim < 5) {
 				for (int i = 0; i < 2; i++) {
-					sim[i] = tempVariable * defMod[i]/armyCount[i];
+					share[i] = firepower * defMod[i]/armyCount[i];
 				}
 				for (int j = 0; j < 2; j++) {
 					for (int k = 0; k < maxFormation; k++) {
@@ -1052,20 +1052,20 @@ public class GameManager : MonoBehaviour {
 							// share. itemBonus[1] then scales it only for the kill count, not for
 							// the pips consumed.
 							tempDefense = (int)((float)products[tempID].GetIndividualDefense() * eCommanderDefenseMod[tempID]);
-							if (sim[j] >= tempDefense) {
-								tempDamage = Math.Round(Math.Min(products[tempID].num, Math.Floor(sim[j]/(tempDefense*itemBonus[1]))), 0);
-								tempVariable -= tempDamage * tempDefense;
+							if (share[j] >= tempDefense) {
+								tempDamage = Math.Round(Math.Min(products[tempID].num, Math.Floor(share[j]/(tempDefense*itemBonus[1]))), 0);
+								firepower -= tempDamage * tempDefense;
 								armyCasualties[tempID] += tempDamage;
 								products[tempID].num -= Math.Min(products[tempID].num, tempDamage);
 							}
 							else {
-								tempVariable  -= sim[j];
+								firepower  -= share[j];
 							}
 						}
 					}
 				}
 				if (GetTotalArmyUnits() < 1) {
-					tempVariable = 0;
+					firepower = 0;
 				}
 				lim++;
 			}
@@ -1490,12 +1490,12 @@ public class GameManager : MonoBehaviour {
 	
 	public void OpenBattleMenu() {
 		//See if the player has completed the minimum requirements to buy something
-		double tempCheck = 0;
+		double totalFactories = 0;
 		for (int i = 0; i < maxFormation; i++) {
-			tempCheck += factories[i].GetComponent<Factory>().amount;
+			totalFactories += factories[i].GetComponent<Factory>().amount;
 		}
 		//If the player can buy something and they've seen the tutorial then open the battle menu
-		if (tempCheck > 0 && tutorialDone [3]) {
+		if (totalFactories > 0 && tutorialDone [3]) {
 			OpenMenu(battleCanvas);
 			battleCanvas.GetComponent<BattleCanvas>().victoryPanel.SetActive(false);
 			UpdateBattleMenu();
@@ -1706,14 +1706,14 @@ public class GameManager : MonoBehaviour {
 	
 	public void CheckFleetUnlocks(bool alert = true){
 		int tempIndex = 0;
-		double tempCount = 0;
+		double fleetCount = 0;
 		//Figure out the fleet count
-		tempCount = factories [0].GetComponent<Factory> ().amount;
-		double tempCounter;
+		fleetCount = factories [0].GetComponent<Factory> ().amount;
+		double count;
 		for (int i = 1; i < maxFormation; i++) {
-			tempCounter = factories[i].GetComponent<Factory>().amount;
-			if (tempCounter < tempCount) {
-				tempCount = tempCounter;
+			count = factories[i].GetComponent<Factory>().amount;
+			if (count < fleetCount) {
+				fleetCount = count;
 			}
 		}
 		
@@ -1721,7 +1721,7 @@ public class GameManager : MonoBehaviour {
 		bool done = false;
 		while (done == false) {
 			tempIndex = unlocks.FindIndex (item => item.category == maxFormation && item.unlocked == false);
-			if (tempCount < unlocks[tempIndex].requirement) {
+			if (fleetCount < unlocks[tempIndex].requirement) {
 				done = true;
 			}
 			else{
@@ -1918,10 +1918,10 @@ public class GameManager : MonoBehaviour {
 
 		rewardTimer = 0;
 		//If the player is still waiting for an enemy tranformation then increment this as well
-		int count2 = (int)Math.Floor(timeAdded/updateTime);
-		enemyTimer = updateTime - (timeAdded - updateTime*count2);
-		if (count2 > 0) {
-			enemy.UpdateEnemy(count2);
+		int cycles = (int)Math.Floor(timeAdded/updateTime);
+		enemyTimer = updateTime - (timeAdded - updateTime*cycles);
+		if (cycles > 0) {
+			enemy.UpdateEnemy(cycles);
 		}
 		ChangeEnemyFormation();
 	}
