@@ -2,15 +2,11 @@ using UnityEngine;
 
 public class ControllingCameraAspectScript : MonoBehaviour
 {
-    public ControllingCameraAspectScript()
-    {
-    }
-
     void Start()
     {
         // The camera viewport is fitted to a 16:9 area inside the window.
         float targetaspect = 16.0f / 9.0f;
-        float windowaspect = (float)Screen.width / (float)Screen.height;
+        float windowaspect = (float)Screen.width / Screen.height;
         float scaleheight = windowaspect / targetaspect;
 
         Camera camera = GetComponent<Camera>();

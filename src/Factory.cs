@@ -192,8 +192,7 @@ public class Factory : MonoBehaviour
 	private void CreateOutput(int num)
 	{
 		// Used to make more products if loops multiple times
-		double calc = Math.Round(GetTotalOutput() * num, 0);
-		manager.AddProducts(calc, ID, totalCap);
+		manager.AddProducts(Math.Round(GetTotalOutput() * num, 0), ID, totalCap);
 		productsText.GetComponent<Text>().text = numbers.GetNames(manager.GetProducts(ID), 3);
 		productsBar.GetComponent<Image>().fillAmount = (float)manager.GetProducts(ID) / (float)totalCap;
 	}

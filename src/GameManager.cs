@@ -70,9 +70,9 @@ public class GameManager : MonoBehaviour {
 
 	//the variable to store the currently selected commander as an index under "commanders"
 	private int commander;
-	//stores the current unlog log for the progress bars on the main menu screens
+	//stores the index of the last unlock reached per factory, for the progress bars on the main menu screens
 	private int[] currentUnlock = new int[10];
-	//stores the multiplier for the amount of credits collected
+	//stores the buy mode: 0, 1 or 2 for buying 1, 10 or 100 factories at a time
 	public int buyMode;
 	//stores the current number of commanders so that we don't need to call list.count
 	private int maxCommanders;
@@ -1051,7 +1051,7 @@ public class GameManager : MonoBehaviour {
 							// result is truncated to an int before it is compared with the line's
 							// share. itemBonus[1] then scales it only for the kill count, not for
 							// the pips consumed.
-							tempDefense = (int)((float)products[tempID].GetIndividualDefense() * eCommanderDefenseMod[tempID]);
+							tempDefense = (int)(products[tempID].GetIndividualDefense() * eCommanderDefenseMod[tempID]);
 							if (share[j] >= tempDefense) {
 								tempDamage = Math.Round(Math.Min(products[tempID].num, Math.Floor(share[j]/(tempDefense*itemBonus[1]))), 0);
 								firepower -= tempDamage * tempDefense;
@@ -1745,13 +1745,13 @@ public class GameManager : MonoBehaviour {
 			else {
 				queued = true;
 				if (unlocks[tempIndex].level == 1) {
-					unlocksProgressBar[ID].GetComponent<Image>().fillAmount = (float)factories[ID].GetComponent<Factory>().amount/(float)unlocks[tempIndex].requirement;
+					unlocksProgressBar[ID].GetComponent<Image>().fillAmount = (float)factories[ID].GetComponent<Factory>().amount/unlocks[tempIndex].requirement;
 				}
 				else {
 					// The bar shows progress from the previous requirement to the next. Example:
 					// 60 owned between requirements 50 and 75 fills (60 − 50) / 25 = 0.4. Before
 					// the first level, the bar runs from 0.
-					unlocksProgressBar[ID].GetComponent<Image>().fillAmount = (float)(factories[ID].GetComponent<Factory>().amount-unlocks[currentUnlock[ID]].requirement)/(float)(unlocks[tempIndex].requirement-unlocks[currentUnlock[ID]].requirement);
+					unlocksProgressBar[ID].GetComponent<Image>().fillAmount = (float)(factories[ID].GetComponent<Factory>().amount-unlocks[currentUnlock[ID]].requirement)/(unlocks[tempIndex].requirement-unlocks[currentUnlock[ID]].requirement);
 				}
 			}
 		}
